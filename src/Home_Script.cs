@@ -1,5 +1,4 @@
 using System.Collections;
-using System.ComponentModel;
 using System.Security.Cryptography.X509Certificates;
 using UnityEngine;
 using UnityEngine.SceneManagement;
