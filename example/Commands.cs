@@ -69,6 +69,7 @@ public class Commands
         {
             button.onClick();
             output.WriteLine("clicked " + name);
+            Engine.Frame();
         }
     }
 

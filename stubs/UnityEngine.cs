@@ -411,7 +411,7 @@ namespace UnityEngine
             routines.Clear();
             doomed.Clear();
             touching.Clear();
-            scene = index;
+            (scene, nextScene, loading) = (index, null, null);
             building = true;
             Scenes[index]();
             building = false;
