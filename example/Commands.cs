@@ -56,7 +56,7 @@ public class Commands
 
     // The active object of that name, else any.
     public static GameObject Find(string name) =>
-        Engine.objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
+        Engine.Objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
 
     void Click(string name)
     {
@@ -76,7 +76,7 @@ public class Commands
     void Show()
     {
         output.WriteLine($"scene {SceneManager.GetActiveScene().buildIndex}, timeScale {Time.timeScale}, volume {AudioListener.volume}");
-        foreach (var go in Engine.objects.Where(o => o.transform.parent == null)) Show(go.transform, "  ");
+        foreach (var go in Engine.Objects.Where(o => o.transform.parent == null)) Show(go.transform, "  ");
         foreach (var label in Engine.Drawn.Where(l => l.StartsWith("GUI."))) output.WriteLine(label);
         output.WriteLine("saved: " + string.Join(", ", PlayerPrefs.Saved.Select(p => $"{p.Key}={p.Value}")));
     }

@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum ItemEffect { None, Fade }
+public enum ItemEffect { Fade }
 
 public class bl_MiniMap : MonoBehaviour
 {

@@ -66,7 +66,7 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            Engine.objects.Add(this);
+            Engine.Objects.Add(this);
             AddComponent<Transform>();
         }
 
@@ -98,7 +98,7 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Engine.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
+            Engine.Objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
 
         internal GameObject Clone(Dictionary<Object, Object> map, Transform parent)
         {
@@ -189,7 +189,6 @@ namespace UnityEngine
             (localPosition, localRotation) = (local.localPosition, local.localRotation);
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
         public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
@@ -259,7 +258,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        const float fieldOfView = 60;
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 
         public Ray ScreenPointToRay(Vector3 point)
@@ -367,7 +366,7 @@ namespace UnityEngine
         public Color textColor;
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter }
+    public enum TextAnchor { UpperCenter }
 
     public class SerializeField : Attribute { }
 
@@ -384,7 +383,7 @@ namespace UnityEngine
         public const float FrameTime = 0.02f;
         public static readonly Dictionary<int, Action> Scenes = new Dictionary<int, Action>();
         public static readonly List<string> Drawn = new List<string>();
-        public static readonly List<GameObject> objects = new List<GameObject>();
+        public static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<Object> doomed = new List<Object>();
         internal static readonly List<Routine> routines = new List<Routine>();
@@ -407,7 +406,7 @@ namespace UnityEngine
         // Swaps in the scene: the old one's objects are destroyed, statics stay.
         public static void Load(int index)
         {
-            foreach (var o in objects.ToArray()) Kill(o);
+            foreach (var o in Objects.ToArray()) Kill(o);
             routines.Clear();
             doomed.Clear();
             touching.Clear();
@@ -415,7 +414,7 @@ namespace UnityEngine
             building = true;
             Scenes[index]();
             building = false;
-            foreach (var o in objects.ToArray())
+            foreach (var o in Objects.ToArray())
                 if (o.activeInHierarchy) Awake(o);
         }
 
@@ -540,7 +539,7 @@ namespace UnityEngine
                 foreach (Transform child in go.transform) Kill(child.gameObject);
                 go.transform.parent?.children.Remove(go.transform);
                 foreach (var c in go.components) Kill(c);
-                objects.Remove(go);
+                Objects.Remove(go);
             }
             else components.Remove((Component)o);
         }

@@ -33,21 +33,23 @@ public class ExtrasTests : Game
     public void GizmosDrawThePathsTheRouteAndTheSelectedWorldSpace()
     {
         EnterLevel(1);
-        Run("wait 0.1");
-        Assert.Equal(new[] { Find("Waypoint0").transform.GetChild(0), Find("Waypoint0").transform.GetChild(1), Find("Waypoint0").transform.GetChild(2) },
-            Get<EditorPathScript>().paths);
+        var path = Find("Waypoint0").transform;
+        Assert.Equal(new[] { path.GetChild(0), path.GetChild(1), path.GetChild(2) }, Get<EditorPathScript>().paths);
         Run("gizmos WorldSpace");
-        var drawn = output.ToString().Split('\n').Select(l => l.Split(" RGBA")[0]).ToList();
-        Assert.Equal(new[] { "(10.00, 0.00, 0.00)", "(3.00, 0.00, 0.00)" },
-            drawn.Where(l => l.StartsWith("Gizmos.DrawSphere") && l.EndsWith(" 1")).Select(l => l.Split(' ')[1] + " " + l.Split(' ')[2] + " " + l.Split(' ')[3]));
-        Assert.Equal(4, drawn.Count(l => l.StartsWith("Gizmos.DrawSphere") && l.EndsWith(" 2")));
-        Assert.Equal(4, drawn.Count(l => l.StartsWith("Gizmos.DrawWireSphere") && l.EndsWith(" 20")));
-        Assert.Equal(2, drawn.Count(l => l == "Gizmos.DrawLine (250.00, 0.00, -433.00) (0.00, 0.00, 0.00)"));
-        Assert.Contains("Gizmos.DrawCube (0.00, 0.00, 0.00) (1200.00, 2.00, 1000.00)", drawn);
+        var drawn = output.ToString().Split('\n').Select(l => l.Trim()).ToList();
+        const string white = " RGBA(1.000, 1.000, 1.000, 1.000)", green = " RGBA(0.000, 1.000, 0.000, 1.000)";
+        Assert.Contains("Gizmos.DrawLine (20.00, 0.00, 0.00) (10.00, 0.00, 0.00)" + white, drawn);
+        Assert.Equal(new[] { "Gizmos.DrawSphere (10.00, 0.00, 0.00) 1" + white, "Gizmos.DrawSphere (3.00, 0.00, 0.00) 1" + white },
+            drawn.Where(l => l.Contains(" 1 RGBA")));
+        Assert.Equal(4, drawn.Count(l => l.StartsWith("Gizmos.DrawSphere") && l.Contains(" 2 RGBA(0.000, 1.000, 1.000, 0.300)")));
+        Assert.Equal(4, drawn.Count(l => l.StartsWith("Gizmos.DrawWireSphere") && l.Contains(" 20 RGBA")));
+        Assert.Contains("Gizmos.DrawLine (0.00, 0.00, 0.00) (500.00, 0.00, 0.00)" + green, drawn);
+        Assert.Equal(2, drawn.Count(l => l == "Gizmos.DrawLine (250.00, 0.00, -433.00) (0.00, 0.00, 0.00)" + green));
+        Assert.Contains("Gizmos.DrawCube (0.00, 0.00, 0.00) (1200.00, 2.00, 1000.00) RGBA(1.000, 1.000, 1.000, 0.750)", drawn);
 
         Get<EditorPathScript>().design = EditorPathScript.Design.Cube;
         Run("wait 0.02", "gizmos");
-        Assert.Contains("Gizmos.DrawCube (3.00, 0.00, 0.00) (1.00, 1.00, 1.00) RGBA(1.000, 1.000, 1.000, 1.000)", output.ToString());
+        Assert.Contains("Gizmos.DrawCube (3.00, 0.00, 0.00) (1.00, 1.00, 1.00)" + white, output.ToString());
     }
 
     [Fact]

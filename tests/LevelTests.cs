@@ -6,6 +6,18 @@ using Xunit;
 public class LevelTests : Game
 {
     [Fact]
+    public void TypedSessionGoesFromTheMenuIntoALevel()
+    {
+        Open();
+        Run("click Play", "click Level1", "wait 0.5", "show");
+        var shown = output.ToString();
+        Assert.Contains("scene 1,", shown);
+        Assert.Contains("\n  Bus0\n", shown);
+        Assert.Contains("\n  BusStop0\n", shown);
+        Assert.Matches("\n  Passenger[123]\n", shown);
+    }
+
+    [Fact]
     public void LevelStartsWithTheSavedBusAtTheRoutesFirstStopAndItsPassengers()
     {
         EnterLevel(2, ("Player", 2));
