@@ -440,11 +440,11 @@ namespace UnityEngine
                 if (o.destroyAt <= now + 1e-6) { doomed.Remove(o); Kill(o); }
             Input.Release();
             // An async load's progress rises a step a frame to 0.9, then the scene loads.
-            if (loading != null && loading.progress >= 0.9f)
+            if (loading != null)
             {
-                (nextScene, loading.isDone, loading) = (loading.scene, true, null);
+                if (loading.progress >= 0.9f) (nextScene, loading.isDone, loading) = (loading.scene, true, null);
+                else loading.progress = Math.Min(0.9f, loading.progress + 0.1f);
             }
-            else if (loading != null) loading.progress = Math.Min(0.9f, loading.progress + 0.1f);
             if (nextScene is int next)
             {
                 nextScene = null;
