@@ -128,6 +128,9 @@ public static class Scenes
     {
         Buttons.Clear();
         var chooser = Obj("SelectedPlayer").AddComponent<Selected_Player>();
+        // The passers-by's own path beside the first stop, drawn with cubes.
+        var sidewalk = Path("Sidewalk", 0, -30);
+        sidewalk.design = EditorPathScript.Design.Cube;
 
         var stops = new GameObject[StopPositions.Length];
         var waypoints = new GameObject[stops.Length];
@@ -144,10 +147,8 @@ public static class Scenes
             Box(stops[i], Vector3.zero, new Vector3(20, 4, 20), true);
             stops[i].AddComponent<bl_MiniMapItem>();
 
-            waypoints[i] = Obj("Waypoint" + i).At(p.x + 20, 0, p.z);
-            paths[i] = waypoints[i].AddComponent<EditorPathScript>();
-            foreach (var x in new[] { 20, 10, 3 })
-                paths[i].paths.Add(Obj("Point", waypoints[i]).At(x - 20, 0, 0).transform);
+            paths[i] = Path("Waypoint" + i, p.x, p.z);
+            waypoints[i] = paths[i].gameObject;
         }
 
         var prefabs = Obj("Prefabs");
@@ -222,9 +223,18 @@ public static class Scenes
         Obj("Bot").At(100, 0, 100).AddComponent<NavMeshAgent>().gameObject.AddComponent<bl_RandomBot>();
         Obj("Route").AddComponent<WaypointCreater>().waypoints.AddRange(stops.Select(s => s.transform));
         Obj("Fps").AddComponent<Fps>();
-        // Passers-by on the first stop's path, in Random mode.
-        Walker(Obj("Walker").AddComponent<PathFollowToScriptEditor>(), PathFollowToScriptEditor.Mode.Random).pathtofollow = paths[0];
+        // Passers-by in Random mode.
+        Walker(Obj("Walker").AddComponent<PathFollowToScriptEditor>(), PathFollowToScriptEditor.Mode.Random).pathtofollow = sidewalk;
         Walker(Obj("Jogger").AddComponent<PathFollowReturn>(), PathFollowReturn.Mode.Random);
+    }
+
+    // A path whose points lead from (x + 20, z) to (x + 3, z).
+    static EditorPathScript Path(string name, float x, float z)
+    {
+        var path = Obj(name).At(x + 20, 0, z).AddComponent<EditorPathScript>();
+        foreach (var d in new[] { 20, 10, 3 })
+            path.paths.Add(Obj("Point", path.gameObject).At(d - 20, 0, 0).transform);
+        return path;
     }
 
     // Turn rate and reach distance that let a walker reach each point at its speed.

@@ -21,9 +21,9 @@ public class PathFollowReturn : MonoBehaviour
 
     void Start()
     {
-        pathtofollow = FindObjectOfType<EditorPathScript>();
-        // Replaces any inspector value with the first EditorPathScript in the scene and starts at
-        // its last waypoint.
+        pathtofollow = FindObjectOfType<ExtraCodeScript>().pathtofollow;
+        // Replaces any inspector value with the current stop's path and starts at its last
+        // waypoint.
         currentwaypointid = pathtofollow.paths.Count - 1;
         transform.position = pathtofollow.paths[currentwaypointid].transform.position;
         transform.rotation = pathtofollow.paths[currentwaypointid].transform.rotation;

@@ -33,8 +33,8 @@ public class ExtrasTests : Game
     public void GizmosDrawThePathsTheRouteAndTheSelectedWorldSpace()
     {
         EnterLevel(1);
-        var path = Find("Waypoint0").transform;
-        Assert.Equal(new[] { path.GetChild(0), path.GetChild(1), path.GetChild(2) }, Get<EditorPathScript>().paths);
+        var path = Find("Waypoint0").GetComponent<EditorPathScript>();
+        Assert.Equal(new[] { path.transform.GetChild(0), path.transform.GetChild(1), path.transform.GetChild(2) }, path.paths);
         Run("gizmos WorldSpace");
         var drawn = output.ToString().Split('\n').Select(l => l.Trim()).ToList();
         const string white = " RGBA(1.000, 1.000, 1.000, 1.000)", green = " RGBA(0.000, 1.000, 0.000, 1.000)";
@@ -47,7 +47,7 @@ public class ExtrasTests : Game
         Assert.Equal(2, drawn.Count(l => l == "Gizmos.DrawLine (250.00, 0.00, -433.00) (0.00, 0.00, 0.00)" + green));
         Assert.Contains("Gizmos.DrawCube (0.00, 0.00, 0.00) (1200.00, 2.00, 1000.00) RGBA(1.000, 1.000, 1.000, 0.750)", drawn);
 
-        Get<EditorPathScript>().design = EditorPathScript.Design.Cube;
+        path.design = EditorPathScript.Design.Cube;
         Run("wait 0.02", "gizmos");
         Assert.Contains("Gizmos.DrawCube (3.00, 0.00, 0.00) (1.00, 1.00, 1.00)" + white, output.ToString());
     }
@@ -124,7 +124,6 @@ public class ExtrasTests : Game
         EnterLevel(1);
         var walker = Find("Walker").GetComponent<PathFollowToScriptEditor>();
         var jogger = Find("Jogger").GetComponent<PathFollowReturn>();
-        var points = Enumerable.Range(0, 3).Select(i => Find("Waypoint0").transform.GetChild(i).position.x).ToArray();
         var visited = new System.Collections.Generic.HashSet<int>();
         for (int i = 0; i < 60; i++)
         {
