@@ -103,7 +103,7 @@ public class LevelUi : MonoBehaviour
         PlayerPrefs.SetInt("Score", (oldscore+ str+ fixscore));
         score_text.text = PlayerPrefs.GetInt("Score").ToString();
         int now = PlayerPrefs.GetInt("Level");
-        // Written as Level + 1 even when that is lower than the value already saved.
-        PlayerPrefs.SetInt("Unlock_Next_Level", now + 1);
+        // Level + 1, never lower than the value already saved.
+        PlayerPrefs.SetInt("Unlock_Next_Level", Mathf.Max(now + 1, PlayerPrefs.GetInt("Unlock_Next_Level")));
     }
 }

@@ -83,6 +83,7 @@ namespace UnityEngine
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
         public static float Floor(float f) => (float)Math.Floor(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class Random

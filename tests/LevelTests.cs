@@ -149,7 +149,8 @@ public class LevelTests : Game
         int score = 1000 + (int)timer.totalTime * 100 + 200;
         Assert.Equal(score, Saved("Score"));
         Assert.Equal(score.ToString(), Find("LevelCompletePanel").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
-        Assert.Equal(1, Saved("Unlock_Next_Level"));
+        // A replay of an earlier level keeps the later levels unlocked.
+        Assert.Equal(14, Saved("Unlock_Next_Level"));
     }
 
     [Fact]
