@@ -50,9 +50,8 @@ public class PathFollowReturn : MonoBehaviour
                 else if (mode == Mode.Line)
                 {
                     currentwaypointid--;
-                    // Walking stops when the index becomes 0, so waypoint 0 itself is never walked
-                    // to.
-                    if (currentwaypointid == 0)
+                    // Walking stops once waypoint 0 has been reached.
+                    if (currentwaypointid < 0)
                     {
                        
                         walk = false;

@@ -46,7 +46,7 @@ public class Score_Time : MonoBehaviour
         totalTime -= Time.deltaTime;
         string minutes = Mathf.Floor(totalTime / 60).ToString("00");
         // 75.4 s remaining shows "01:15".
-        string seconds = (totalTime % 60).ToString("00");
+        string seconds = Mathf.Floor(totalTime % 60).ToString("00");
 
         time_text.text= minutes + ":" + seconds;
         // gameOver clears timer, so this fires once.

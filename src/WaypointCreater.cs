@@ -12,6 +12,7 @@ public class WaypointCreater : MonoBehaviour
     {
         for (int i = 0; i < waypoints.Count; i++)
         {
+            if (!waypoints[i]) continue;
             Gizmos.color = new Color(0, 1f, 1f, 0.3f);
             Gizmos.DrawSphere(waypoints[i].transform.position, 2);
             Gizmos.DrawWireSphere(waypoints[i].transform.position, 20);
