@@ -46,7 +46,7 @@ public class PlayerUpDown : MonoBehaviour
     void Update()
     {
         remove_null_element();
-        // changestop limits this to one signal per batch; beach1 re-arms it.
+        // changestop limits this to one signal per batch; drop_passangers re-arms it.
         if (changestop && allinActive())
         {
             bus.changeStop = true;
@@ -55,7 +55,7 @@ public class PlayerUpDown : MonoBehaviour
         }
     }
 
-    public IEnumerator beach1()
+    public IEnumerator drop_passangers()
     {
         for (int i = 0; i < beachpassanger.Count; i++)
         {

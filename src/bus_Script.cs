@@ -145,7 +145,7 @@ public class bus_Script : MonoBehaviour
             readytoout = true;
             readytoin = false;
             StartCoroutine(tagup());
-            StartCoroutine(player_up_down.beach1());
+            StartCoroutine(player_up_down.drop_passangers());
 
             // The final stop wins after one second. Any other stop spawns a new passenger instead.
             if (templist.IndexOf(PlayerPrefs.GetInt("NextStop")) == templist.Count - 1)
