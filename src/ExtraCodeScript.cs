@@ -17,7 +17,7 @@ public class ExtraCodeScript : MonoBehaviour {
     public PathFollowReturn[] pathtoret_Group;
     public PathFollowReturn pathtoret;
 
-    private int tmp;
+    private int nextstop;
 
     
     void Start () {
@@ -70,14 +70,14 @@ public class ExtraCodeScript : MonoBehaviour {
     public void SelectWayPoint(){
        // Read every frame, so changing the "NextStop" pref switches the visible waypoint on the
        // next Update; it must be below WayPoints.Length.
-       tmp = PlayerPrefs.GetInt("NextStop");
+       nextstop = PlayerPrefs.GetInt("NextStop");
 
         for (int i = 0; i <= WayPoints.Length-1; i++) 
         {
-            if(i != tmp) {
+            if(i != nextstop) {
                WayPoints[i].SetActive(false);
             }
-            if(i == tmp) {
+            if(i == nextstop) {
             WayPoints[PlayerPrefs.GetInt("NextStop")].SetActive(true);
              Waypoint = WayPoints[PlayerPrefs.GetInt("NextStop")];
             }

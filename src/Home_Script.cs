@@ -166,10 +166,10 @@ public class Home_Script : MonoBehaviour
 
    
 
-    IEnumerator LoadSceneAsynchronously(int thisLevelName)
+    IEnumerator LoadSceneAsynchronously(int buildIndex)
     {
         LoadingScreen.SetActive(true);
-        AsyncOperation operation = SceneManager.LoadSceneAsync(thisLevelName);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(buildIndex);
         while (!operation.isDone)
         {
             // LoadSceneAsync progress stops at 0.9 until activation. Dividing by 0.9 maps it to

@@ -99,8 +99,8 @@ public class LevelUi : MonoBehaviour
         score_time.timer = false;
         // The cast applies before the multiply, so remaining seconds are truncated first: 12.7 s
         // gives 1200, and fixscore adds 200.
-        int str = (int)score_time.totalTime * 100;
-        PlayerPrefs.SetInt("Score", (oldscore+ str+ fixscore));
+        int timescore = (int)score_time.totalTime * 100;
+        PlayerPrefs.SetInt("Score", (oldscore+ timescore+ fixscore));
         score_text.text = PlayerPrefs.GetInt("Score").ToString();
         int now = PlayerPrefs.GetInt("Level");
         // Level + 1, never lower than the value already saved.

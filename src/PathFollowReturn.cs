@@ -34,13 +34,13 @@ public class PathFollowReturn : MonoBehaviour
     {
         if (walk)
         {
-            float distance1 = Vector3.Distance(pathtofollow.paths[currentwaypointid].position, transform.position);
+            float distance = Vector3.Distance(pathtofollow.paths[currentwaypointid].position, transform.position);
             // Movement is always along the current facing; Slerp steers toward the target at
             // rotationspeed.
             transform.Translate(0, 0, speed * Time.deltaTime);
             var rotation = Quaternion.LookRotation(pathtofollow.paths[currentwaypointid].position - transform.position);
             transform.rotation = Quaternion.Slerp(transform.rotation, rotation, (Time.deltaTime * rotationspeed));
-            if (distance1 <= reachdistance)
+            if (distance <= reachdistance)
             {
                 if (mode == Mode.Random)
                 {

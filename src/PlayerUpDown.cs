@@ -24,7 +24,7 @@ public class PlayerUpDown : MonoBehaviour
     public bool callinspassanger ;
 
     private int totalno_of_passanger;
-    private int temp ;
+    private int randomindex ;
     private int oldtemp;
 
     void Start()
@@ -104,9 +104,9 @@ public class PlayerUpDown : MonoBehaviour
         totalno_of_passanger = Random.Range(2, 4);
         for (int i = 0; i < totalno_of_passanger; i++)
         {
-            temp = Random.Range(0, randomprefab.Count);
-      passanger= Instantiate(randomprefab[temp], extra_code.WayPoints[bus.gotoforstop].transform.position, extra_code.WayPoints[bus.gotoforstop].transform.rotation);
-            randomprefab.RemoveAt(temp);
+            randomindex = Random.Range(0, randomprefab.Count);
+      passanger= Instantiate(randomprefab[randomindex], extra_code.WayPoints[bus.gotoforstop].transform.position, extra_code.WayPoints[bus.gotoforstop].transform.rotation);
+            randomprefab.RemoveAt(randomindex);
             beachpassanger.Add(passanger);
             passanger.GetComponent<PathFollowToScriptEditor>().pathtofollow = extra_code.WayPoints[bus.gotoforstop].GetComponent<EditorPathScript>();
         }

@@ -16,8 +16,8 @@ public class Score_Time : MonoBehaviour
     public bool call_timer_fn;
     public Text time_text;
     public float totalTime;
-    private int oldpath;
-    private int newpath;
+    private int laststop;
+    private int nextstop;
     public float distance;
     public GameObject TimerObj;
     void Start()
@@ -59,9 +59,9 @@ public class Score_Time : MonoBehaviour
 
     public void set_time()
     {
-        oldpath = PlayerPrefs.GetInt("LastStop");
-        newpath = PlayerPrefs.GetInt("NextStop");
-        distance = Vector3.Distance(bus.BusStops[oldpath].transform.position, bus.BusStops[newpath].transform.position);
+        laststop = PlayerPrefs.GetInt("LastStop");
+        nextstop = PlayerPrefs.GetInt("NextStop");
+        distance = Vector3.Distance(bus.BusStops[laststop].transform.position, bus.BusStops[nextstop].transform.position);
         if (distance < 600 && distance > 450)
         {
             // The int overload excludes the max: 43 to 47 seconds. Range(50, 50) returns 50.
